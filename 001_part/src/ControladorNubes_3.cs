@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ControladorNubes_3 : MonoBehaviour {
+	
+	public float leftSpeed = 2F;
+	public float rightSpeed = 1F;
+	
+	void Start(){}
+	
+	/// <summary>
+	/// Same rule as the first cloud controller, keyed to animal 3.
+	/// </summary>
+	void Update () {
+		if(ControladorGeneral.animal == 3) {
+			transform.position = new Vector2 (transform.position.x - leftSpeed * Time.deltaTime, transform.position.y);
+		}
+		else {
+			Vector3 pos = transform.position;
+			if (pos.x < 56f) {
+				transform.position = new Vector2 (transform.position.x + rightSpeed * Time.deltaTime, transform.position.y );
+			}
+		}
+	}
+}
