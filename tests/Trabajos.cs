@@ -33,4 +33,13 @@ public class Trabajos {
 		Frames (1, KeyCode.Mouse0);
 		Assert.Equal ("scene1", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void Cambio_con_W_y_S_a_la_vez_es_uno_solo () {
+		Escena ("scene1");
+		Frames (150);
+		Frames (1, KeyCode.W, KeyCode.S);
+		Assert.Equal (2, ControladorGeneral.animal);
+		Assert.Equal (new[] { "elefante" }, Engine.objects.Where (o => o.activeSelf && o.GetComponent<Animator> () != null).Select (o => o.name));
+	}
 }

@@ -49,8 +49,7 @@ public class ControladorGeneral : MonoBehaviour {
 					Me_cambiaron (p1);
 					p2.SetActive (true);
 				}
-				// If both keys are held, the "w" branch runs first and sets time to 0, but this
-				// check still runs in the same frame and swaps again.
+				else
 				if (Input.GetKey ("s")) {
 					transform.position = new Vector2(transform.position.x, 0);
 					time = 0;
@@ -69,6 +68,7 @@ public class ControladorGeneral : MonoBehaviour {
 					Me_cambiaron (p2);
 					p3.SetActive (true);
 				}
+				else
 				if (Input.GetKey ("s")) {
 					transform.position = new Vector2(transform.position.x, 0);
 					time = 0;
@@ -87,6 +87,7 @@ public class ControladorGeneral : MonoBehaviour {
 					Me_cambiaron (p3);
 					p1.SetActive (true);
 				}
+				else
 				if (Input.GetKey ("s")) {
 					transform.position = new Vector2(transform.position.x, 0);
 					time = 0;
