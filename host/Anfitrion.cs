@@ -120,7 +120,7 @@ public static class Anfitrion {
 		if (fondo != null)
 			v += string.Format ("\nclouds x {0}; background x {1:0.##}", nubes, fondo.transform.position.x);
 		string textos = string.Join (" | ", GUI.labels.Concat (activos.Select (o => o.GetComponent<GUIText> ()).Where (t => t != null).Select (t => t.text)));
-		string sonidos = string.Join (" ", activos.Where (o => o.GetComponent<AudioSource> () != null && o.GetComponent<AudioSource> ().isPlaying).Select (o => o.name));
+		string sonidos = string.Join (" ", activos.Select (o => o.GetComponent<AudioSource> ()).Where (s => s != null && s.isPlaying).Select (s => s.gameObject.name));
 		return v + "\ntexts: " + textos + "\nsounds: " + sonidos + "\n";
 	}
 }

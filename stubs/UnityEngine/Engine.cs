@@ -60,11 +60,11 @@ public static class Engine {
 			r.velocity = new Vector2 (r.velocity.x + r.force.x / r.mass * dt, r.velocity.y + (r.force.y / r.mass - 9.81f) * dt);
 			r.force = new Vector2 (0, 0);
 			Vector3 p = r.transform.position;
-			r.transform.position = new Vector3 (p.x + r.velocity.x * dt, p.y + r.velocity.y * dt, p.z);
+			p = r.transform.position = new Vector3 (p.x + r.velocity.x * dt, p.y + r.velocity.y * dt, p.z);
 			Collider2D c = r.GetComponent<Collider2D> ();
 			foreach (Collider2D s in cols)
-				if (c != null && s != c && !s.isTrigger && c.Touches (s) && r.transform.position.y > s.transform.position.y) {
-					r.transform.position = new Vector3 (p.x + r.velocity.x * dt, s.transform.position.y + (s.size.y + c.size.y) / 2, p.z);
+				if (c != null && s != c && !s.isTrigger && c.Touches (s) && p.y > s.transform.position.y) {
+					r.transform.position = new Vector3 (p.x, s.transform.position.y + (s.size.y + c.size.y) / 2, p.z);
 					r.velocity = new Vector2 (r.velocity.x, 0);
 				}
 		}
