@@ -44,11 +44,15 @@ public class Trabajos {
 		return ControladorGeneral.animal;
 	}
 
-	// The animal switched to with the key jumps with Up, and comes back to Estado 0 once on the ground.
+	// The animal switched to with the key jumps with Up, and comes back to Estado 0 once on the ground,
+	// also when the frame after the press has no physics step.
 	static void Salto (KeyCode tecla, string animal, string sonido) {
 		Escena ("scene1");
 		Cambio (tecla);
+		Frames (3);
 		Frames (1, KeyCode.UpArrow);
+		Frames (1);
+		Assert.Equal (-2, Objeto (animal).transform.position.y, 3);
 		Assert.Equal (3, Estado (animal));
 		Assert.True (Suena (sonido));
 		Frames (50);

@@ -107,9 +107,7 @@ public class ControladorGeneral : MonoBehaviour {
 		int x = 60;
 		int i = 0;
 		int cant_sec = 9;
-		// Time.deltaTime is usually near zero in Start, so the seed is often the same from run to
-		// run.
-		Random.seed = (int)(Time.deltaTime*1000);
+		Random.seed = (int)System.DateTime.Now.Ticks;
 		for (var j = 0; j < cant_sec; j++) {
 			// Random.value is in [0,1], so Random_v2 gives 0 to 10; modulo then picks the section
 			// type 0, 1 or 2.

@@ -8,6 +8,7 @@ public class Controller_2 : MonoBehaviour
 	private Animator anim;
 	public int estado;
 	public float tiempo_de_accion;
+	public bool despego;
 	public GameObject Obstaculos;
 
 	public AudioSource Audio3;
@@ -70,6 +71,7 @@ public class Controller_2 : MonoBehaviour
 				{
 					rigidbody2D.AddForce(new Vector2 (0, jumpForce));
 					anim.SetInteger("Estado", 3);
+					despego = false;
 					Audio3.Play();
 				}
 
@@ -85,8 +87,10 @@ public class Controller_2 : MonoBehaviour
 			{
 				if(estado == 3)
 				{
-					// A jump has no timer. It ends only when vertical velocity reads exactly zero.
-					if(rigidbody2D.velocity.y == 0)
+					// A jump has no timer. It ends only once it has left the ground and vertical velocity reads exactly zero again.
+					if(rigidbody2D.velocity.y != 0)
+						despego = true;
+					if(despego && rigidbody2D.velocity.y == 0)
 					{
 						anim.SetInteger("Estado", 0);
 						Audio3.Stop();

@@ -8,6 +8,7 @@ public class Controller_3 : MonoBehaviour
 	private Animator anim;
 	public int estado;
 	public float tiempo_de_accion;
+	public bool despego;
 	public GameObject Obstaculos;
 
 	public AudioSource Audio1;
@@ -52,6 +53,7 @@ public class Controller_3 : MonoBehaviour
 				{
 					rigidbody2D.AddForce(new Vector2 (0, jumpForce));
 					anim.SetInteger("Estado", 3);
+					despego = false;
 					Audio1.Play();
 				}
 				
@@ -66,8 +68,10 @@ public class Controller_3 : MonoBehaviour
 			{
 				if(estado == 3)
 				{
-					// The jump returns to Estado 0 only once vertical velocity reads exactly zero.
-					if(rigidbody2D.velocity.y == 0)
+					// The jump returns to Estado 0 only once it has left the ground and vertical velocity reads exactly zero again.
+					if(rigidbody2D.velocity.y != 0)
+						despego = true;
+					if(despego && rigidbody2D.velocity.y == 0)
 					{
 						anim.SetInteger("Estado", 0);
 						Audio1.Stop();

@@ -22,7 +22,7 @@ public class TIMINg : MonoBehaviour {
 		int mejor;
 		// Compares numbers when the saved line parses as an int, otherwise falls back to string
 		// comparison.
-		bool esMenor = int.TryParse(linea, out mejor) ? mejor < GeneralVars.npuntaje : linea.CompareTo(valorstring) < 0;
+		bool esMenor = int.TryParse(linea, out mejor) ? mejor < GeneralVars.npuntaje : string.Compare(linea, valorstring) < 0;
 		if (esMenor)// verdadero si es menor
 		{
 			StreamWriter theWriter;

@@ -12,6 +12,8 @@ public static class Engine {
 	public static Dictionary<string, Action> scenes = new Dictionary<string, Action> ();
 	public static bool quit;
 	internal static string next;
+	const float step = 0.02f;
+	static float pending;
 	static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour> ();
 	static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)> ();
 
@@ -19,6 +21,7 @@ public static class Engine {
 		objects.RemoveAll (o => !o.kept);
 		GUI.labels.Clear ();
 		next = null;
+		pending = 0;
 		Application.loadedLevelName = scene;
 		scenes[scene] ();
 	}
@@ -27,8 +30,10 @@ public static class Engine {
 		List<MonoBehaviour> fresh = Behaviours ().Where (b => started.Add (b)).ToList ();
 		fresh.ForEach (b => Send (b, "Awake"));
 		fresh.ForEach (b => Send (b, "Start"));
-		SendAll ("FixedUpdate");
-		Physics ();
+		for (pending += Time.deltaTime; pending >= step; pending -= step) {
+			SendAll ("FixedUpdate");
+			Physics ();
+		}
 		SendAll ("Update");
 		GUI.labels.Clear ();
 		SendAll ("OnGUI");
@@ -54,7 +59,7 @@ public static class Engine {
 	}
 
 	static void Physics () {
-		float dt = Time.deltaTime;
+		float dt = step;
 		List<Collider2D> cols = objects.Where (o => o.activeSelf).SelectMany (o => o.components.OfType<Collider2D> ()).ToList ();
 		foreach (Rigidbody2D r in objects.Where (o => o.activeSelf).SelectMany (o => o.components.OfType<Rigidbody2D> ()).ToList ()) {
 			r.velocity = new Vector2 (r.velocity.x + r.force.x / r.mass * dt, r.velocity.y + (r.force.y / r.mass - 9.81f) * dt);
