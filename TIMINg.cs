@@ -10,9 +10,7 @@ public class TIMINg : MonoBehaviour {
 	void Start () {
 		
 		string inputString = "puntaje";
-		var inputDataFile = Resources.Load (inputString + ".txt") as TextAsset; 
-		
-		// The best score is read from a relative path next to the build data, not from Resources.
+		// The best score is read from a relative path next to the build data.
 		StreamReader theReader = new StreamReader("Safari Race_v2_Data/"+inputString+".txt");
 		string linea = theReader.ReadLine(); 
 		theReader.Close();  
@@ -25,8 +23,7 @@ public class TIMINg : MonoBehaviour {
 		bool esMenor = int.TryParse(linea, out mejor) ? mejor < GeneralVars.npuntaje : string.Compare(linea, valorstring) < 0;
 		if (esMenor)// verdadero si es menor
 		{
-			StreamWriter theWriter;
-			theWriter = new StreamWriter("Safari Race_v2_Data/"+inputString+".txt");
+			StreamWriter theWriter = new StreamWriter("Safari Race_v2_Data/"+inputString+".txt");
 			theWriter.WriteLine(valorstring); 
 			theWriter.Flush();
 			theWriter.Close();  

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: the frame loop, physics, scene loading, input, time and GUI that the scripts call.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -115,13 +114,6 @@ public static class Random {
 	static System.Random generator = new System.Random ();
 	public static int seed { set { generator = new System.Random (value); } }
 	public static float value { get { return (float)generator.NextDouble (); } }
-}
-
-public static class Resources {
-	public static Object Load (string path) {
-		string file = Path.Combine (AppContext.BaseDirectory, "Resources", path);
-		return File.Exists (file) ? new TextAsset { text = File.ReadAllText (file) } : null;
-	}
 }
 
 public static class GUI {

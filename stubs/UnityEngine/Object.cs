@@ -134,10 +134,6 @@ public class Camera : Component {
 
 public class GUISkin : Object { }
 
-public class TextAsset : Object {
-	public string text;
-}
-
 public struct Vector2 {
 	public float x, y;
 	public Vector2 (float x, float y) { this.x = x; this.y = y; }
