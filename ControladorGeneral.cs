@@ -157,8 +157,7 @@ public class ControladorGeneral : MonoBehaviour {
 	/// 1.
 	/// </summary>
 	int Random_v2 (float value) {
-		int temp = (int)(value * 10);
-		return temp;
+		return (int)(value * 10);
 	}
 
 	/// <summary>

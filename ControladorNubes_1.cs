@@ -16,8 +16,7 @@ public class ControladorNubes_1 : MonoBehaviour {
 			transform.position = new Vector2 (transform.position.x - leftSpeed * Time.deltaTime, transform.position.y);
 		}
 		else {
-			Vector3 pos = transform.position;
-			if (pos.x < 56f) {
+			if (transform.position.x < 56f) {
 				transform.position = new Vector2 (transform.position.x + rightSpeed * Time.deltaTime, transform.position.y );
 			}
 		}

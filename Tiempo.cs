@@ -16,7 +16,6 @@ public class Tiempo : MonoBehaviour {
 	
 	void OnGUI () {
 		GUI.skin = skin;
-		int m = GeneralVars.npuntaje;
-		GUI.Label (new Rect (0, 0, 400, 100), "Puntaje: " + m.ToString ());
+		GUI.Label (new Rect (0, 0, 400, 100), "Puntaje: " + GeneralVars.npuntaje);
 	}
 }
